@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Goldmine : BaseBuilding 
+{
+	public Goldmine()
+		: base()
+	{
+	}
+}

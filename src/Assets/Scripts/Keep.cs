@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Keep : BaseBuilding 
+{
+	public Keep()
+		: base()
+	{
+	}
+}

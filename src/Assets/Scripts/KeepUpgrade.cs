@@ -1,0 +1,16 @@
+using UnityEngine;
+
+//   A custom keep upgrade that applies none of the regular bonus stats, it just raises the number of available heroes.
+
+public class KeepUpgrade : BuildingUpgrade 
+{
+	public KeepUpgrade()
+		: base()
+	{
+	}
+
+	public override void OnUpgrade( BaseBuilding target)
+	{
+		HeroManager.Instance.AvailableHeroes += 1;
+	}
+}

@@ -1,0 +1,7 @@
+public enum AchievementType {
+	TotalMoney,
+	BuildingCount,
+	HeroCount,
+	HeroLevel,
+	KillCount
+}

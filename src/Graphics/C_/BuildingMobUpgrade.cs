@@ -1,0 +1,10 @@
+using UnityEngine;
+public class BuildingMobUpgrade : BuildingUpgrade {
+	private void Start () {
+	
+	}
+
+	private void Update () {
+	
+	}
+}

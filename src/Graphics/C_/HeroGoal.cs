@@ -1,0 +1,5 @@
+public enum HeroGoal {
+	Idle,
+	Transition,
+	Combat
+}

@@ -1,0 +1,1 @@
+public enum HeroType { None, Peasant, HeavyInfantry, Archer, Priest, Mage, Paladin, Warlock }

@@ -1,0 +1,4 @@
+using UnityEngine;
+public interface IClickable {
+	bool OnClick(Vector2 mousePos);
+}
