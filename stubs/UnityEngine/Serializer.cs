@@ -14,7 +14,8 @@ namespace UnityEngine
 		static bool IsList(Type t) { return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>); }
 		static bool IsPlainClass(Type t) { return t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t); }
 
-		// A null public field of a serializable class, list or array gets an empty instance; a null string gets "".
+		// A null public field of a serializable class, list or array gets an empty instance, and so do
+		// those of the serializable objects it holds; a null string gets "".
 		internal static void Fill(object target, int depth)
 		{
 			foreach (FieldInfo f in target.GetType().GetFields(Fields))
@@ -30,6 +31,10 @@ namespace UnityEngine
 				{
 					if (v == null)
 						f.SetValue(target, t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t));
+					else if (depth < 8)
+						foreach (object item in (IList)v)
+							if (item != null && IsPlainClass(item.GetType()))
+								Fill(item, depth + 1);
 				}
 				else if (IsPlainClass(t) && depth < 8)
 				{
@@ -49,7 +54,10 @@ namespace UnityEngine
 			GameObject copy = CloneTree(source, map, made);
 			foreach (KeyValuePair<object, object> pair in map)
 				if (pair.Key is Component c && !(c is Transform))
+				{
 					CopyFields(c, pair.Value, map);
+					Fill(pair.Value, 0);
+				}
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			foreach (GameObject go in made)

@@ -48,11 +48,16 @@ namespace UnityEngine
 			Random.source = new System.Random(1);
 		}
 
-		// Every behaviour of the built scene gets Awake; Start comes before its first Update.
+		// As at a scene's load, each object's serializable fields are filled; then every behaviour
+		// gets Awake, and Start before its first Update.
 		public static void Wake()
 		{
 			woken = true;
-			foreach (GameObject go in LiveObjects())
+			List<GameObject> scene = LiveObjects();
+			foreach (GameObject go in scene)
+				foreach (Component c in go.components)
+					Serializer.Fill(c, 0);
+			foreach (GameObject go in scene)
 				Awaken(go);
 		}
 
