@@ -151,6 +151,8 @@ public static class Scene
 		monsterHud.PrevButton = B(0.71f, 0.40f, 0.06f, 0.05f, "<", "Button", "Previous monster");
 		monsterHud.NextButton = B(0.92f, 0.40f, 0.06f, 0.05f, ">", "Button", "Next monster");
 
+		// Heroes wake after buildings: BuildingManager.Start re-applies a save's hero bonuses before
+		// HeroManager.Start loads the heroes, and each hero's Start then adds them once.
 		GameObject heroes = new GameObject("Heroes");
 		HeroManager heroManager = heroes.AddComponent<HeroManager>();
 		heroManager.BaseHeroCost = 50;

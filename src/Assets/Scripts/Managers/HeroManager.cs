@@ -55,7 +55,6 @@ public void AddHero()
 		
 		Game.Instance.SpendMoney(HeroCost);
 		Hero newHero = (Hero)Instantiate(StarterHero,HeroStarterPoint.position,Quaternion.identity);
-		newHero.AddBonusStats(GetBonusStats(newHero));
 		newHero.Anchor = LevelManager.Instance.BaseArea.Entrance;
 	
 		Heroes.Add(newHero);
@@ -91,7 +90,6 @@ public void UpgradeHero( Hero h , HeroUpgradeEntry info )
 		Heroes[i] = newHero;
 		newHero.State = h.State;
 		newHero.MagicLevelup (h.Level,h.XP);
-		newHero.AddBonusStats(GetBonusStats(newHero));
 		newHero.Anchor = h.Anchor;
 		
 		AchievementManager.Instance.HeroHired(1,(int)newHero.HeroType);

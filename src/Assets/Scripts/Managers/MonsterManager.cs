@@ -115,6 +115,7 @@ public void EnemyDied( BaseEnemy enemy)
 {
 	Mobs.Remove(enemy);
 	EnemyCount --;
+	EnemyWeight -= enemy.SpawnWeight;
 	SpawnEnemy();
 	
 	Game.Instance.EarnMoney(enemy.MoneyValue);
