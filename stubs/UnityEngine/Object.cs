@@ -9,8 +9,15 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name;
+		string ownName;
 		internal bool destroyed;
+
+		// A component's name is its GameObject's.
+		public string name
+		{
+			get { return this is Component c && c.gameObject != null ? c.gameObject.name : ownName; }
+			set { if (this is Component c && c.gameObject != null) c.gameObject.name = value; else ownName = value; }
+		}
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 

@@ -81,7 +81,6 @@ namespace UnityEngine
 				if (c is Transform || c.destroyed)
 					continue;
 				Component n = (Component)Activator.CreateInstance(c.GetType(), true);
-				n.name = c.name;
 				copy.Attach(n);
 				map[c] = n;
 			}

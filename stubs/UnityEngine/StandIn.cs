@@ -37,7 +37,7 @@ namespace UnityEngine
 		// Ends the current scene, so that a new one can be built as at a fresh start.
 		public static void Unload()
 		{
-			foreach (GameObject go in objects)
+			foreach (GameObject go in objects.ToArray())
 				Kill(go);
 			objects.Clear();
 			doomed.Clear();
