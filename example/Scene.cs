@@ -79,9 +79,13 @@ public static class Scene
 		achievementScreen.buttonSpaceY = 0.12f;
 
 		Hero peasant = MakeHero<Hero>("Peasant", HeroType.Peasant, 20, 5, 3, 2, 2f, 2f);
-		peasant.AbilityTypes.Add(MakeStrike());
+		SingleTargetDamage strike = MakeAbility<SingleTargetDamage>("Power Strike", "Hits the target for 3x damage", 5f);
+		strike.DamageMult = 3f;
+		peasant.AbilityTypes.Add(strike);
 		Healer priest = MakeHero<Healer>("Priest", HeroType.Priest, 15, 3, 2, 2, 6f, 3f);
-		priest.AbilityTypes.Add(MakeHeal());
+		SingleTargetHeal heal = MakeAbility<SingleTargetHeal>("Mending", "Heals the most hurt ally nearby", 4f);
+		heal.BaseRange = 10;
+		priest.AbilityTypes.Add(heal);
 		priest.ProjectileType = MakeBolt();
 		priest.FireBone = Point("Staff tip", 0f, 1.5f, 0f, priest.transform);
 		BaseEnemy goblin = MakeMonster("Goblin", 1, 8, 2, 1, 5, 0.3f, 1);
@@ -317,26 +321,14 @@ public static class Scene
 		return hero;
 	}
 
-	static SingleTargetDamage MakeStrike()
+	static T MakeAbility<T>(string name, string desc, float timer) where T : BaseAbility
 	{
-		SingleTargetDamage strike = Prefab("Power Strike", 0f).AddComponent<SingleTargetDamage>();
-		strike.Name = "Power Strike";
-		strike.Desc = "Hits the target for 3x damage";
-		strike.Icon = Tex("Power Strike icon");
-		strike.AbilityTimer = 5f;
-		strike.DamageMult = 3f;
-		return strike;
-	}
-
-	static SingleTargetHeal MakeHeal()
-	{
-		SingleTargetHeal heal = Prefab("Mending", 0f).AddComponent<SingleTargetHeal>();
-		heal.Name = "Mending";
-		heal.Desc = "Heals the most hurt ally nearby";
-		heal.Icon = Tex("Mending icon");
-		heal.AbilityTimer = 4f;
-		heal.BaseRange = 10;
-		return heal;
+		T ability = Prefab(name, 0f).AddComponent<T>();
+		ability.Name = name;
+		ability.Desc = desc;
+		ability.Icon = Tex(name + " icon");
+		ability.AbilityTimer = timer;
+		return ability;
 	}
 
 	static BaseProjectile MakeBolt()

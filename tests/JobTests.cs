@@ -338,6 +338,7 @@ public class JobTests
 		Assert.Equal(1, MonsterManager.Instance.MobTypes[0].CurrentLevel);
 		Assert.True(AchievementManager.Instance.Achievements[0].Earned);
 		Assert.False(AchievementManager.Instance.Achievements[1].Earned);
+		System.IO.File.Delete(prefs);
 	}
 
 	[Fact]

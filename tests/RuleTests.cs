@@ -201,5 +201,6 @@ public class RuleTests
 		Play.Wait(0.1f);
 		Assert.Equal(2, HeroManager.Instance.Heroes.Count);
 		Assert.All(HeroManager.Instance.Heroes, h => Assert.Equal(6f + 2f, h.Damage));
+		System.IO.File.Delete(prefs);
 	}
 }
