@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine, not the engine. This class is the stand-in's own, not Unity's:
+// A stand-in for the Unity engine, not the engine. StandIn and Drawing are the stand-in's own, not Unity's:
 // the few members a host (the example, the tests) calls to wake a scene built in code, run its
 // frames, drive the mouse and read what the last frame drew.
 using System.Collections.Generic;

@@ -7,7 +7,7 @@ namespace UnityEngine
 	{
 		public float x, y;
 
-		public Vector2(float x, float y) { this.x = x; this.y = y; }
+		internal Vector2(float x, float y) { this.x = x; this.y = y; }
 
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 
