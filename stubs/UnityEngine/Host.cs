@@ -89,7 +89,8 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		static IEnumerable<Collider> Colliders()
+		// The live, active colliders.
+		internal static IEnumerable<Collider> Colliders()
 		{
 			foreach (GameObject go in StandIn.LiveObjects())
 			{

@@ -107,13 +107,11 @@ namespace UnityEngine
 		{
 			List<KeyValuePair<string, Vector2>> seen = new List<KeyValuePair<string, Vector2>>();
 			Camera camera = Camera.main;
-			foreach (GameObject go in LiveObjects())
+			foreach (Collider c in Physics.Colliders())
 			{
-				if (go.GetComponent<Collider>() == null || !go.activeInHierarchy)
-					continue;
-				Vector3 p = camera.WorldToScreenPoint(go.transform.position);
+				Vector3 p = camera.WorldToScreenPoint(c.transform.position);
 				if (p.z > 0f && p.x >= 0f && p.x < Screen.width && p.y > 0f && p.y <= Screen.height)
-					seen.Add(new KeyValuePair<string, Vector2>(go.name, new Vector2(p.x, Screen.height - p.y)));
+					seen.Add(new KeyValuePair<string, Vector2>(c.name, new Vector2(p.x, Screen.height - p.y)));
 			}
 			return seen;
 		}
