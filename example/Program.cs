@@ -11,8 +11,7 @@ public static class Program
 
 	public static void Main(string[] args)
 	{
-		Scene.Build(args.Length > 0 ? args[0] : "playerprefs.txt");
-		StandIn.RunFrame(Frame);
+		Start(args.Length > 0 ? args[0] : "playerprefs.txt");
 		Console.WriteLine(Usage);
 		string line;
 		while ((line = Console.ReadLine()) != null)
@@ -29,16 +28,29 @@ public static class Program
 				Wait(seconds);
 			else if ((words[0] == "click" || words[0] == "move") && words.Length == 3 && Number(words[1], out x) && Number(words[2], out y))
 			{
-				StandIn.MoveMouse(x, y);
 				if (words[0] == "click")
-				{
-					StandIn.ReleaseMouse();
-					StandIn.RunFrame(Frame);
-				}
+					Click(x, y);
+				else
+					StandIn.MoveMouse(x, y);
 			}
 			else
 				Console.WriteLine(Usage);
 		}
+	}
+
+	// Builds the scene, wakes it and runs its first frame; PlayerPrefs in prefsFile (null: in memory only).
+	public static void Start(string prefsFile)
+	{
+		Scene.Build(prefsFile);
+		StandIn.RunFrame(Frame);
+	}
+
+	// Moves the mouse to x, y (GUI pixels) and releases the left button in the next frame.
+	public static void Click(float x, float y)
+	{
+		StandIn.MoveMouse(x, y);
+		StandIn.ReleaseMouse();
+		StandIn.RunFrame(Frame);
 	}
 
 	static bool Number(string word, out float value)

@@ -12,8 +12,7 @@ static class Play
 	// A fresh start on the scene the example builds; prefs null keeps PlayerPrefs in memory.
 	public static void Start(string prefs = null)
 	{
-		Scene.Build(prefs);
-		StandIn.RunFrame(1f / 30f);
+		Program.Start(prefs);
 	}
 
 	public static string NewPrefsFile()
@@ -40,12 +39,7 @@ static class Play
 		Click(r.x + r.width / 2, r.y + r.height / 2);
 	}
 
-	public static void Click(float x, float y)
-	{
-		StandIn.MoveMouse(x, y);
-		StandIn.ReleaseMouse();
-		StandIn.RunFrame(1f / 30f);
-	}
+	public static void Click(float x, float y) { Program.Click(x, y); }
 
 	public static long Money
 	{
