@@ -129,15 +129,17 @@ namespace UnityEngine
 		}
 	}
 
-	// Kept in the file that the host names (StandIn.UsePlayerPrefsFile), written at every change.
+	// Kept in the file that the host names (StandIn.UsePlayerPrefsFile), written at the end of each frame that changed them.
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 		static string file;
+		static bool changed;
 
 		internal static void Use(string path)
 		{
 			file = path;
+			changed = false;
 			values.Clear();
 			if (path == null || !File.Exists(path))
 				return;
@@ -149,22 +151,23 @@ namespace UnityEngine
 			}
 		}
 
-		static void Write()
+		internal static void Write()
 		{
-			if (file == null)
+			if (file == null || !changed)
 				return;
+			changed = false;
 			List<string> lines = new List<string>();
 			foreach (KeyValuePair<string, object> pair in values)
 				lines.Add(pair.Key + (pair.Value is int ? "\ti\t" : "\ts\t") + pair.Value);
 			File.WriteAllLines(file, lines);
 		}
 
-		public static void SetInt(string key, int value) { values[key] = value; Write(); }
-		public static void SetString(string key, string value) { values[key] = value; Write(); }
+		public static void SetInt(string key, int value) { values[key] = value; changed = true; }
+		public static void SetString(string key, string value) { values[key] = value; changed = true; }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 		public static string GetString(string key) { return values.TryGetValue(key, out object v) && v is string s ? s : ""; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteAll() { values.Clear(); Write(); }
+		public static void DeleteAll() { values.Clear(); changed = true; }
 	}
 }

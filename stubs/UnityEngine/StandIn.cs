@@ -100,6 +100,7 @@ namespace UnityEngine
 					doomed.Remove(d);
 					Kill(d.Key);
 				}
+			PlayerPrefs.Write();
 		}
 
 		// Each live object with a collider that the main camera sees, at its point on the screen (GUI pixels).
