@@ -125,6 +125,13 @@ public class JobTests
 		Play.Wait(0.1f);
 		Assert.True(hero == null);
 		Assert.True(Play.Shows("Priest icon"));
+		priest.EarnXP(4);
+		Play.Wait(5f);
+		priest.TakeDamage(null, priest.MaxHealth - 1f);
+		Play.Wait(1.1f);
+		priest.TakeDamage(null, priest.Health - 1f);
+		Play.Wait(2.5f);
+		Assert.Equal(1f + 2.5f * priest.IdleRegen, priest.Health, 0.2f);
 	}
 
 	[Fact]
@@ -147,20 +154,27 @@ public class JobTests
 	public void Job10_raiding_heroes_fight_and_their_ability_fires()
 	{
 		Play.Start();
-		Play.Hire();
+		Hero hero = Play.Hire();
+		Play.Wait(0.1f);
+		hero.AddBonusStats(new ActorBonusStats { BonusAttackRange = 4 });
 		Play.Click(" Go Raiding");
 		Play.Click("View Wilds");
 		Play.Click("Spawn");
 		bool strike = false, healthBar = false;
-		for (int frame = 0; frame < 60 * 30 && !(strike && healthBar && Game.Instance.Stats.TotalMobsKilled > 0); frame++)
+		float attackedFrom = 0f;
+		for (int frame = 0; frame < 60 * 30 && !(strike && healthBar && Game.Instance.Stats.TotalMobsKilled > 0 && attackedFrom > 0f); frame++)
 		{
+			Vector3 at = hero.transform.position;
 			StandIn.RunFrame(1f / 30f);
+			if (attackedFrom == 0f && hero.target != null && Vector3.Distance(at, hero.transform.position) == 0f)
+				attackedFrom = Vector3.Distance(at, hero.target.position);
 			healthBar |= Play.Shows("Health bar");
 			strike |= Object.FindObjectsOfType(typeof(TextMesh)).Any(t => ((TextMesh)t).text == "18");
 		}
 		Assert.True(Game.Instance.Stats.TotalMobsKilled > 0);
 		Assert.True(healthBar);
 		Assert.True(strike);
+		Assert.InRange(attackedFrom, 2f, 2f + 4f);
 	}
 
 	[Fact]
@@ -215,9 +229,13 @@ public class JobTests
 		Play.Start();
 		Play.Click("View Wilds");
 		Assert.True(Play.Shows("Goblin"));
+		Rect upgrade = Play.All("Upgrade 0/3")[0].Rect;
 		Play.Click(">");
 		Assert.True(Play.Shows("LOCKED"));
 		Assert.False(Play.Shows("Spawn"));
+		Play.Money = 60;
+		Play.Click(upgrade.x + 5, upgrade.y + 5);
+		Assert.Equal(0, MonsterManager.Instance.MobTypes[1].CurrentLevel);
 		Play.Click("<");
 		Play.Money = 20;
 		Play.Click("Upgrade 0/3");
@@ -277,6 +295,10 @@ public class JobTests
 		Play.Own("Keep", 2);
 		Play.Hire();
 		Game.Instance.EarnShard(4);
+		Play.Click("View Wilds");
+		Play.Money = 20;
+		Play.Click("Upgrade 0/3");
+		Play.Click("View City");
 		Play.Click("Settings");
 		Assert.True(Play.Shows("Current Mana Shards: 0"));
 		Assert.True(Play.Shows("Mana Shards on Reset: 4"));
@@ -288,6 +310,7 @@ public class JobTests
 		Assert.Equal(10, Play.Money);
 		Assert.Empty(HeroManager.Instance.Heroes);
 		Assert.All(BuildingManager.Instance.Buildings, b => Assert.Equal(0, b.Count));
+		Assert.Equal(20, MonsterManager.Instance.MobTypes[0].Cost);
 		Play.Click("X");
 		Play.Click("Buy");
 		Assert.Equal(2f * 1.01f, Play.Building("Keep").ProductionAmountPerBuilding, 4);

@@ -103,6 +103,7 @@ public class HeroHUD : InterfaceScreen {
 		if ((Manager.Heroes.Count > 0) && Utils.CheckForButtonClick(clickPos, FarmButton))
 		{
 			Manager.ToggleFarm();
+			return true;
 		}
 		
 		return false;

@@ -56,7 +56,7 @@ public class MonsterHUD : InterfaceScreen {
 		if (LevelManager.Instance.ViewingBase)
 			return false;
 		
-		if ((SelectedMob.CurrentLevel < SelectedMob.MaxLevel) && Utils.CheckForButtonClick(clickPos, LevelUpbutton))
+		if (SelectedMob.bUnlocked && (SelectedMob.CurrentLevel < SelectedMob.MaxLevel) && Utils.CheckForButtonClick(clickPos, LevelUpbutton))
 		{
 			Manager.UpgradeMonsterType(SelectedMob);
 			UpdateMobInfo();

@@ -247,7 +247,7 @@ public class BaseActor : MonoBehaviour
 
 		//move if not in range!
 		float dist = Vector3.Distance(myTransform.position, target.position);
-		if (dist >= Stats.BaseAttackRange)
+		if (dist >= AttackRange)
 		{
 			//Break off attack if the target is too far away
 			if (dist > Stats.DetectRange*2 || !targetActor.ValidTarget)	//Lose aggro at 2x range

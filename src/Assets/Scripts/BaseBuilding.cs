@@ -37,8 +37,6 @@ public class BaseBuilding : MonoBehaviour, IClickable, IHoverable
 
 	public void Start()
 	{
-		productionTimer = ProductionTime;
-
         foreach (BuildingUpgradeInfo info in Upgrades)					//Enumerate upgrades
         {
             info.Owner = this;
@@ -48,6 +46,7 @@ public class BaseBuilding : MonoBehaviour, IClickable, IHoverable
 		BonusStats.BonusMoneyPer = BonusMoneyProductionPerManaShard * Game.Instance.Stats.ManaShards;
 
 		UpdateStats();							//Establishes rate, time, and production
+		productionTimer = ProductionTime;
 	}	
 
 	#region IHoverable
@@ -182,6 +181,7 @@ public class BaseBuilding : MonoBehaviour, IClickable, IHoverable
 			Game.Instance.SpendMoney(ui.Cost);
 
 		ui.Buy();
+		UpdateUpgradeAvailable();
 
        
 		if (ui.CustomUpgrade)	//Upgrade is done with a custom script, such as KeepUpgrade

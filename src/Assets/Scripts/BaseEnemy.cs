@@ -41,7 +41,7 @@ public class BaseEnemy : BaseActor
             ManaShard prefab = (ManaShard)Instantiate(Globals.Instance.ManaShardType, myTransform.position, Quaternion.identity);
             if (prefab)
             {
-                prefab.Quantity = Mathf.Max(1, Random.Range(MinShards, MaxShards));
+                prefab.Quantity = Mathf.Max(1, Random.Range(MinShards, MaxShards + 1));
             }
 
         }

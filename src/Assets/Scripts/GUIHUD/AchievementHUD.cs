@@ -37,7 +37,10 @@ public override void DrawGui()
 public override bool CheckClick( Vector2 clickPos)
 {
 		if (Utils.CheckForButtonClick( clickPos,AchievementsButton))
+		{
 			DrawAchievementScreen = !DrawAchievementScreen;
+			return true;
+		}
 		
 		if (DrawAchievementScreen)
 		{

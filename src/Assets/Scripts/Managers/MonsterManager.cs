@@ -116,7 +116,8 @@ public void EnemyDied( BaseEnemy enemy)
 	Mobs.Remove(enemy);
 	EnemyCount --;
 	EnemyWeight -= enemy.SpawnWeight;
-	SpawnEnemy();
+	if (ActiveSpawning && MobSpawnType.MonsterType != null)
+		SpawnEnemy();
 	
 	Game.Instance.EarnMoney(enemy.MoneyValue);
 	
@@ -182,7 +183,7 @@ public void UnlockMonsterType( BaseEnemy type)
 
 public void UpgradeMonsterType( MonsterSpawnInfo type)
 {
-	if ( Game.Instance.Stats.AvailableMoney >= type.Cost && type.CurrentLevel <= type.MaxLevel)
+	if ( Game.Instance.Stats.AvailableMoney >= type.Cost && type.CurrentLevel < type.MaxLevel)
 	{
 		Game.Instance.SpendMoney(type.Cost);
 		type.CurrentLevel ++;
@@ -272,6 +273,7 @@ public void ResetGame()
 	{
 		m.CurrentLevel = 0;
 		m.MaxLevel = 2;
+		m.UpdateCost();
 	}
 	
 	foreach(BaseEnemy m in Mobs)

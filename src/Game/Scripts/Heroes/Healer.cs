@@ -56,7 +56,7 @@ public class Healer : Hero {
             case HeroGoal.Idle:
             case HeroGoal.Combat:
             base.Update();
-            break;
+            return;
             case HeroGoal.Transition:
             DoTransition();
             break;
