@@ -196,6 +196,24 @@ public class JobTests
 		Assert.Equal(1, Game.Instance.Stats.TotalMobsKilled);
 		Assert.Equal(mobsOut, monsters.Mobs.Count);
 		Assert.DoesNotContain(goblin, monsters.Mobs);
+
+		// two hits in one frame kill once: one payment, one replacement
+		goblin = monsters.Mobs[0];
+		money = Play.Money;
+		goblin.TakeDamage(hero, 100f);
+		goblin.TakeDamage(hero, 100f);
+		Assert.Equal(money + 5, Play.Money);
+		Assert.Equal(2, Game.Instance.Stats.TotalMobsKilled);
+		Assert.Equal(mobsOut, monsters.Mobs.Count);
+
+		// a replacement killed in the frame it spawned, before its Start, still drops its shards
+		for (int i = 0; i < 20; i++)
+		{
+			monsters.Mobs[0].TakeDamage(hero, 100f);
+			monsters.Mobs.Last().TakeDamage(hero, 100f);
+			Play.Wait(0.1f);
+		}
+		Assert.NotEmpty(Object.FindObjectsOfType(typeof(ManaShard)));
 	}
 
 	[Fact]

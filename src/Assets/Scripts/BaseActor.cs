@@ -278,6 +278,9 @@ public class BaseActor : MonoBehaviour
 
 	public virtual float TakeDamage(BaseActor attacker, float damage)
 	{
+		if(Health <= 0)		//Died already this frame; Destroy takes effect at its end
+			return damage;
+
 		//apply damage
 		Health -= damage;
 		Health = Mathf.Min(Health, MaxHealth);

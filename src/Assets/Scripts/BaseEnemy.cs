@@ -38,7 +38,7 @@ public class BaseEnemy : BaseActor
 
         if (UnityEngine.Random.value < ShardDropChance)
         {
-            ManaShard prefab = (ManaShard)Instantiate(Globals.Instance.ManaShardType, myTransform.position, Quaternion.identity);
+            ManaShard prefab = (ManaShard)Instantiate(Globals.Instance.ManaShardType, transform.position, Quaternion.identity);
             if (prefab)
             {
                 prefab.Quantity = Mathf.Max(1, Random.Range(MinShards, MaxShards + 1));
