@@ -11,9 +11,6 @@ public class Button : IHoverable {
 	public bool DrawBorder;
 	public bool Unavailable;
 
-	public Button() {
-	}
-
 	public Button ShallowCopy() {
 		return (Button)this.MemberwiseClone();
 	}

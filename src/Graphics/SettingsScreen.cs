@@ -14,9 +14,6 @@ public class SettingsScreen: InterfaceScreen {
 	public Button ConfirmNo;
 	public Button ConfirmText;
 
-	public SettingsScreen() {
-	}
-
 	public override void DrawGui() {
 		ShardLabel.Text = "Current Mana Shards: " + Game.Instance.Stats.ManaShards;
 		PendingShardLabel.Text = "Mana Shards on Reset: " + Game.Instance.Stats.PendingManaShards;

@@ -6,9 +6,6 @@ public class Utils {
 
 	protected static IHoverable hoverItem;
 
-	public Utils() {
-	}
-
 	public static void DrawIndicator(BaseActor c, Button b) {
 		Vector2 pos = Camera.main.WorldToScreenPoint(c.transform.position);
 

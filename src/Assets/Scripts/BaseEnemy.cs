@@ -19,10 +19,6 @@ public class BaseEnemy : BaseActor
     public int MaxShards;
     public int SpawnWeight = 1;
 
-    public BaseEnemy()
-        : base()
-    { }
-
     protected override void Start()
     {
         base.Start();

@@ -2,8 +2,4 @@ using UnityEngine;
 
 public class Goldmine : BaseBuilding 
 {
-	public Goldmine()
-		: base()
-	{
-	}
 }

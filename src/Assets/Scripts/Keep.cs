@@ -2,8 +2,4 @@ using UnityEngine;
 
 public class Keep : BaseBuilding 
 {
-	public Keep()
-		: base()
-	{
-	}
 }

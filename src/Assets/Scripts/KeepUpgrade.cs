@@ -4,11 +4,6 @@ using UnityEngine;
 
 public class KeepUpgrade : BuildingUpgrade 
 {
-	public KeepUpgrade()
-		: base()
-	{
-	}
-
 	public override void OnUpgrade( BaseBuilding target)
 	{
 		HeroManager.Instance.AvailableHeroes += 1;
