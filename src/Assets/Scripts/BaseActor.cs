@@ -53,7 +53,7 @@ public class BaseActor : MonoBehaviour
 	//Idle targetting and timers
 	protected Vector3 IdleTarget;
 	public Transform Anchor;				//if an idle actor has no target, it will move within idleRange of the anchor location
-	protected float Minidle = 1f, MaxIdle = 3f;	//Idle Timer indicates how long an actor will wait after reaching an idlemove target before moving again, in seconds
+	protected float MinIdle = 1f, MaxIdle = 3f;	//Idle Timer indicates how long an actor will wait after reaching an idlemove target before moving again, in seconds
 	protected float idleRange = 20f;			//Max distance an idle actor will move from anchor actor
 	protected float idleTimer;					//When not attacking, a random time will be chosen between min and max idle.  After arriving at idlemove target, actors will wait this many seconds
 	protected bool bIdleMove;					//Do we have an 'idlemove' destination?
@@ -423,7 +423,7 @@ public class BaseActor : MonoBehaviour
 			float dist = Vector3.Distance(myTransform.position, IdleTarget);
 			if (dist <= 0.25f)					//Arrived at idlemove target, choose a random time before moving on
 			{
-				idleTimer = Random.Range(Minidle, MaxIdle);
+				idleTimer = Random.Range(MinIdle, MaxIdle);
 				bIdleMove = false;
 			}
 		}

@@ -76,7 +76,7 @@ public override bool CheckForHover( Vector2 hoverPos)
 			popupTimer -= Time.deltaTime;
 	}
 		
-	public void DoAchievemtPopup( Achievement a )
+	public void DoAchievementPopup( Achievement a )
 	{
 		PopupIcon.Texture = a.Icon;
 		PopupText.Text = "Achievement Earned! \n" + a.Description;

@@ -112,7 +112,7 @@ public class AchievementManager : MonoBehaviour
     public void EarnAchievement(Achievement a)
     {
         a.Earned = true;
-        Hud.DoAchievemtPopup(a);
+        Hud.DoAchievementPopup(a);
         Game.OnAchievementUpdate();
         BuildingManager.Instance.UpdateBuildings();
     }
