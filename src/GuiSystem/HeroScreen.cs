@@ -74,7 +74,7 @@ public class HeroScreen : InterfaceScreen {
 			
 			//Draws XP Bar
 			Utils.DrawButton(XPBarBack);
-			float nXp = ((float)SelectedHero.XP / (float)SelectedHero.XPNextLevel);
+			float nXp = ((float)SelectedHero.XP / SelectedHero.XPNextLevel);
 			Utils.DrawButton(XPBar, new Rect(XPBar.ScreenPos.x,XPBar.ScreenPos.y,XPBar.ScreenPos.width*nXp,XPBar.ScreenPos.height));
 			XPText.Text = "XP: "+ SelectedHero.XP + "/" + SelectedHero.XPNextLevel;
 			Utils.DrawLabel(XPText);

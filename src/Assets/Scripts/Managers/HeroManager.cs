@@ -105,7 +105,7 @@ public ActorBonusStats GetBonusStats( Hero h )
 	
 	foreach (HeroBonusTracker tracker in AllHeroBonusStats)
 	{
-		if ((int)tracker.HeroType == 0 || tracker.HeroType==  h.HeroType)
+		if (tracker.HeroType == HeroType.None || tracker.HeroType==  h.HeroType)
 			stats += tracker.BonusStats;
 	}
 
@@ -117,7 +117,7 @@ public void ApplyHeroBonusStats(HeroType heroType, ActorBonusStats bonus)
 {
 	foreach( Hero h in Heroes)
 	{
-		if ((int)heroType == 0 || h.HeroType == heroType)
+		if (heroType == HeroType.None || h.HeroType == heroType)
 			h.AddBonusStats(bonus);
 	}
 	// add it to the list also so new heroes can adjust to it
