@@ -282,16 +282,16 @@ public class HeroScreen : InterfaceScreen {
 			if (u.Locked)
 				continue;
 		
-			HeroUpgradeButton w = new HeroUpgradeButton();
-			w.ScreenPos = UpgradeButton.ScreenPos;
-			w.DrawBorder = UpgradeButton.DrawBorder;
-			w.ScreenPos.x += i * UpgradeSpacer;
-			w.Texture = u.UpgradeType.Stats.Icon;
-			w.Text = string.Empty;
-			w.ToolTip = "Upgrade to " + u.UpgradeType.Stats.Name + "\nRequired Level: " + (u.RequiredLevel + "\n$" + u.UpgradeCost);
-			w.Info = u;
+			HeroUpgradeButton upButton = new HeroUpgradeButton();
+			upButton.ScreenPos = UpgradeButton.ScreenPos;
+			upButton.DrawBorder = UpgradeButton.DrawBorder;
+			upButton.ScreenPos.x += i * UpgradeSpacer;
+			upButton.Texture = u.UpgradeType.Stats.Icon;
+			upButton.Text = string.Empty;
+			upButton.ToolTip = "Upgrade to " + u.UpgradeType.Stats.Name + "\nRequired Level: " + (u.RequiredLevel + "\n$" + u.UpgradeCost);
+			upButton.Info = u;
 			i++;
-			UpgradeButtons.Add(w);
+			UpgradeButtons.Add(upButton);
 		}
 	}
 	
