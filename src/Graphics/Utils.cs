@@ -9,8 +9,7 @@ public class Utils {
 	public static void DrawIndicator(BaseActor c, Button b) {
 		Vector2 pos = Camera.main.WorldToScreenPoint(c.transform.position);
 
-		Rect r = new Rect(b.ScreenPos.x, b.ScreenPos.y, b.ScreenPos.width, b.ScreenPos.height);
-		r = ConvertToScreen(r);
+		Rect r = ConvertToScreen(b.ScreenPos);
 		r.x += pos.x;
 		r.y += Screen.height - pos.y;
 

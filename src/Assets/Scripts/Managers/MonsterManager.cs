@@ -105,7 +105,7 @@ public void SpawnEnemy()
 		enemy.AddBonusStats(GetBaseBonusStats(enemy));
 		enemy.Anchor = MobSpawnCenter;
 		
-		spawnTimer = Mathf.Max(MinSpawnDelay,MinSpawnDelay); 
+		spawnTimer = MinSpawnDelay;
 	
 		Mobs.Add(enemy);
 		EnemyWeight += enemy.SpawnWeight;

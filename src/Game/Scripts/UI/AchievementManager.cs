@@ -104,7 +104,7 @@ public class AchievementManager : MonoBehaviour
         }
         foreach (var a in Achievements)
         {
-            a.Earned = (PlayerPrefs.GetInt("Achievements_" + a.AchievementType, 0) > 0 ? true : false);
+            a.Earned = PlayerPrefs.GetInt("Achievements_" + a.AchievementType, 0) > 0;
         }
         Game.OnAchievementUpdate();
     }
